@@ -81,8 +81,8 @@ namespace Service
                     return false;
                 }
                 using (System.IO.MemoryStream ms = new System.IO.MemoryStream(imgBytes))
+                using (Image file = Image.FromStream(ms))
                 {
-                    Image file = Image.FromStream(ms);
                     file.Save(destinationImg);
                 }
 
