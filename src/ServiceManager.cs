@@ -44,8 +44,7 @@ namespace Service
         //return 1 if success, 0 if not
         public int addAccount(Account accountNeedSave)
         {
-            string pass = Extra.randomPassword();
-            accountNeedSave.Account_UserName = pass;
+            accountNeedSave.Account_UserName = Extra.randomPassword();
 
             string password = Extra.randomPassword();
             accountNeedSave.Account_Password = Extra.ToMD5(password);
