@@ -79,7 +79,7 @@ namespace Service
                 {
                     return false;
                 }
-                using (System.IO.MemoryStream ms = new System.IO.MemoryStream(imgBytes))
+                using (MemoryStream ms = new MemoryStream(imgBytes))
                 using (Image file = Image.FromStream(ms))
                 {
                     file.Save(destinationImg);
@@ -100,9 +100,9 @@ namespace Service
                 string path = System.Web.Hosting.HostingEnvironment.MapPath("~/Images/Avatars/");
                 string destinationImg = resolveAvatarPath(path, fileName);
 
-                if (destinationImg != null && System.IO.File.Exists(destinationImg))
+                if (destinationImg != null && File.Exists(destinationImg))
                 {
-                    System.IO.File.Delete(destinationImg);
+                    File.Delete(destinationImg);
                     return true;
                 }
 
